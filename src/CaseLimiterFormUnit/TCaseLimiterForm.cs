@@ -167,6 +167,7 @@ namespace CaseLimiterFormUnit
 
         public TCaseLimiterForm(System.ComponentModel.Component AOwner) : base(AOwner)
         {
+            this.InitializeComponent();
         }
     }
 

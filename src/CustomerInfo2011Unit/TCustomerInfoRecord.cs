@@ -2,7 +2,6 @@ using System.Runtime.InteropServices;
 using Borland.Delphi;
 using Borland.Vcl;
 using Borland.Vcl.Units;
-using CYVEVIALicenseUnit;
 
 namespace CustomerInfo2011Unit
 {

@@ -48,6 +48,7 @@ namespace CustomerInfoFormUnit
         {
             string LogoPath;
             LogoPath = LogoPathEdit.Text;
+            Dialogs.PromptForFileName(ref LogoPath, "Pictures (*.bmp;*.jpg;*.png)|*.bmp;*.jpg;*.png|All files (*.*)|*.*", "", "Select logo");
             LogoPathEdit.Text = LogoPath;
         }
 
@@ -120,6 +121,7 @@ namespace CustomerInfoFormUnit
 
         public TCustomerInfoForm(System.ComponentModel.Component AOwner) : base(AOwner)
         {
+            this.InitializeComponent();
         }
     }
 
