@@ -26,7 +26,7 @@ namespace Security.Tests
             TCaseLimiterTests.Update(Limiter, "other", false, "b");
             string Before = null, After = null;
             TDialogs.Drive(() => Limiter.ShowCases("Name", "Path", "", true),
-                F => { Before = State((TCaseLimiterForm)F); ((ListView)((TCaseLimiterForm)F).ListView).Items[0].Selected = true; TDialogs.Click(F, "Delete file"); },
+                F => { Before = State((TCaseLimiterForm)F); ((TCaseLimiterForm)F).ListView.Items[0].Selected = true; TDialogs.Click(F, "Delete file"); },
                 F => TDialogs.Click(F, "Yes"),
                 F => { After = State((TCaseLimiterForm)F); TDialogs.Click(F, "Close"); });
             Assert.Equal("a/Path;b/Path used 2 free 1 reusable 0", Before);
@@ -43,7 +43,7 @@ namespace Security.Tests
             TCaseLimiterTests.Update(Limiter, "b", false, "b");
             string After = null;
             TDialogs.Drive(() => Limiter.ShowCases("Name", "Path", "", false),
-                F => { ((ListView)((TCaseLimiterForm)F).ListView).Items[1].Selected = true; TDialogs.Click(F, "Unlock"); },
+                F => { ((TCaseLimiterForm)F).ListView.Items[1].Selected = true; TDialogs.Click(F, "Unlock"); },
                 F => TDialogs.Click(F, "OK"),
                 F => { After = State((TCaseLimiterForm)F); TDialogs.Click(F, "Close"); });
             Assert.Equal("a/Path used 1 free 2 reusable 0 hidden", After);
