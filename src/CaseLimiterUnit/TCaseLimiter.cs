@@ -228,17 +228,17 @@ namespace CaseLimiterUnit
         /// </summary>
         public TCaseLimiter(string aFileName, int aMaxCasesCount, string ApplicationFolder, bool ResetFile)
         {
-            string ARCHITECTURE; 
-            ARCHITECTURE = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
+            string DataFolder; 
+            DataFolder = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
 
-            if (string.IsNullOrEmpty(ARCHITECTURE))
-                ARCHITECTURE = Environment.SystemDirectory;
+            if (string.IsNullOrEmpty(DataFolder))
+                DataFolder = Environment.SystemDirectory;
 
-            if (string.IsNullOrEmpty(ARCHITECTURE))
+            if (string.IsNullOrEmpty(DataFolder))
                 throw new Exception("TCaseLimiter.Create: GetWindowsSystemFolder returns nothing.");
 
-            ARCHITECTURE = SysUtils.IncludeTrailingPathDelimiter(ARCHITECTURE);
-            this.FFileName = SysUtils.IncludeTrailingPathDelimiter(ARCHITECTURE + ApplicationFolder) + aFileName + ".bin";
+            DataFolder = SysUtils.IncludeTrailingPathDelimiter(DataFolder);
+            this.FFileName = SysUtils.IncludeTrailingPathDelimiter(DataFolder + ApplicationFolder) + aFileName + ".bin";
             // The file is rebuilt, losing all cases, when a reset is asked for, when it is
             // missing, or when the stored maximum differs from aMaxCasesCount. The MaxCasesCount
             // getter reads the existing archive, so the FileExists test must come first to
