@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Borland.Vcl;
 using Borland.Vcl.Units;
 using CaseLimiterUnit;
 using CaseLimiterXmlUnit;
@@ -28,7 +27,7 @@ namespace Security.Tests
 
         internal static int Count(TCaseLimiter aLimiter)
         {
-            return ((IXMLNodeCollection)aLimiter.ReadData()).GetCount();
+            return aLimiter.ReadData().GetCount();
         }
 
         [Fact]
@@ -97,7 +96,7 @@ namespace Security.Tests
             Assert.False(Update(Limiter, "b"));
             Assert.True(Update(Limiter, "A", false, "Renamed"));
             IXMLCasesType Cases = Limiter.ReadData();
-            Assert.Equal(1, ((IXMLNodeCollection)Cases).GetCount());
+            Assert.Equal(1, Cases.GetCount());
             Assert.Equal(1, Cases.UsedCases);
             Assert.Equal("Renamed", Cases[0].Description1);
         }
@@ -123,7 +122,7 @@ namespace Security.Tests
             Limiter.PurgeCase(Limiter.ReadData(), 0);
             IXMLCasesType Cases = Limiter.ReadData();
             Assert.Equal("b", Cases[0].Key);
-            Assert.Equal(1, ((IXMLNodeCollection)Cases).GetCount());
+            Assert.Equal(1, Cases.GetCount());
             Assert.Equal(1, Cases.UsedCases);
         }
 

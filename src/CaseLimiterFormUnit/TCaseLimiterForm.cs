@@ -40,7 +40,7 @@ namespace CaseLimiterFormUnit
             int FileAttrs;
             // The selected row must still map to a case. The list rows are filled in the same
             // order as FCases.
-            if (ListView.ItemIndex != -1 && ListView.ItemIndex < ((IXMLNodeCollection)FCases).GetCount())
+            if (ListView.ItemIndex != -1 && ListView.ItemIndex < FCases.GetCount())
             {
                 KeyValue = FCases[ListView.ItemIndex].Key;
                 if (SysUtils.FileExists(KeyValue))
@@ -63,7 +63,7 @@ namespace CaseLimiterFormUnit
                         if (SysUtils.DeleteFile(KeyValue))
                         {
                             this.FCaseLimiter.DeleteKey(KeyValue);
-                            ((IXMLNodeCollection)this.FCases).Delete(ListView.ItemIndex);
+                            this.FCases.Delete(ListView.ItemIndex);
                             this.FillList();
                         }
                         
@@ -136,7 +136,7 @@ namespace CaseLimiterFormUnit
             TListItem LI;
             
             ListView.Items.Clear();
-            for (I = 0; I <= ((IXMLNodeCollection)FCases).GetCount() - 1; I++)
+            for (I = 0; I <= FCases.GetCount() - 1; I++)
             {
                 LI = ListView.Items.Add();
                 LI.Caption = FCases[I].Description1;
@@ -146,8 +146,8 @@ namespace CaseLimiterFormUnit
             CasesUsedLabel.Caption = SysUtils.IntToStr(FCases.UsedCases);
             // Free and reusable use the same formulas as the message in TCaseLimiter, so both show
             // the same numbers.
-            CasesFreeLabel.Caption = SysUtils.IntToStr(FCases.MaxCases - ((IXMLNodeCollection)FCases).GetCount());
-            ReusableCasesLabel.Caption = SysUtils.IntToStr(FCases.UsedCases - ((IXMLNodeCollection)FCases).GetCount());
+            CasesFreeLabel.Caption = SysUtils.IntToStr(FCases.MaxCases - FCases.GetCount());
+            ReusableCasesLabel.Caption = SysUtils.IntToStr(FCases.UsedCases - FCases.GetCount());
         }
 
         [TMethod(4)]

@@ -50,10 +50,10 @@ namespace CaseLimiterUnit
                 MS = new TMemoryStream();
                 try
                 {
-                    ((IXMLNode)Cases).GetOwnerDocument().SaveToStream((TStream)(MS));
+                    Cases.GetOwnerDocument().SaveToStream(MS);
                     // Each write replaces the single "cases.xml" entry with the whole document, so
                     // the archive never holds more than one version.
-                    ZipFile.Zip((TStream)(MS), "cases.xml");
+                    ZipFile.Zip(MS, "cases.xml");
                 }
                 finally { MS.Free(); }
             }
@@ -72,7 +72,7 @@ namespace CaseLimiterUnit
                 MS = new TMemoryStream();
                 try
                 {
-                    ZipFile.UnZip((TStream)(MS), "cases.xml");
+                    ZipFile.UnZip(MS, "cases.xml");
                     // The unzip leaves the stream at its end, so it is rewound before the XML
                     // loader reads it.
                     MS.Position = 0;
@@ -107,7 +107,7 @@ namespace CaseLimiterUnit
             int I; 
             
             Result = -1;
-            for (I = 0; I <= ((IXMLNodeCollection)Cases).GetCount() - 1; I++)
+            for (I = 0; I <= Cases.GetCount() - 1; I++)
             {
                 if (SysUtils.AnsiSameText(Cases[I].Key, aKey))
                 {
@@ -148,7 +148,7 @@ namespace CaseLimiterUnit
                     
                     Result = true;
                 }
-                else if (Cases.MaxCases - ((IXMLNodeCollection)Cases).GetCount() > 0)
+                else if (Cases.MaxCases - Cases.GetCount() > 0)
                 {
                     // With forced decrease, the new case must also fit under MaxCases - UsedCases.
                     // UsedCases counts slots ever taken, so deleted keys do not give room back
@@ -167,7 +167,7 @@ namespace CaseLimiterUnit
                             if (aForceDecreaseFree)
                                 Cases.UsedCases = Cases.UsedCases + 1;
                             else
-                                Cases.UsedCases = Borland.Vcl.Units.Math.Max(Cases.UsedCases, ((IXMLNodeCollection)Cases).GetCount());
+                                Cases.UsedCases = Borland.Vcl.Units.Math.Max(Cases.UsedCases, Cases.GetCount());
                             this.WriteData(Cases);
                         }
                         
@@ -194,21 +194,21 @@ namespace CaseLimiterUnit
             Cases = this.ReadData();
             try
             {
-                if (((IXMLNodeCollection)Cases).GetCount() == 1)
+                if (Cases.GetCount() == 1)
                     Msg += Licensestrings.Units.Licensestrings.sCaseLimitMessage1;
                 else
                     Msg += SysUtils.Format(Licensestrings.Units.Licensestrings.sCaseLimitMessage2, new object[]
                                                                                                         {
-                                                                                                            ((IXMLNodeCollection)Cases).GetCount()});
+                                                                                                            Cases.GetCount()});
                 
                 // Free slots here ignore UsedCases, so the number matches the free-cases label in
                 // the list dialog.
-                if (Cases.MaxCases - ((IXMLNodeCollection)Cases).GetCount() == 1)
+                if (Cases.MaxCases - Cases.GetCount() == 1)
                     Msg += " " + Licensestrings.Units.Licensestrings.sCaseLimitMessage3;
                 else
                     Msg += " " + SysUtils.Format(Licensestrings.Units.Licensestrings.sCaseLimitMessage4, new object[]
                                                                                                              {
-                                                                                                                 Cases.MaxCases - ((IXMLNodeCollection)Cases).GetCount()});
+                                                                                                                 Cases.MaxCases - Cases.GetCount()});
                 
             }
             finally { Cases = null; }
@@ -288,10 +288,10 @@ namespace CaseLimiterUnit
 
             Cases = this.ReadData();
             OldUsedCases = Cases.UsedCases;
-            OldFreeCases = Cases.MaxCases - ((IXMLNodeCollection)Cases).GetCount();
+            OldFreeCases = Cases.MaxCases - Cases.GetCount();
             // Reusable cases are UsedCases minus stored cases. With 4 used and 2 stored, 2 are
             // reusable.
-            OldReusableCases = Cases.UsedCases - ((IXMLNodeCollection)Cases).GetCount();
+            OldReusableCases = Cases.UsedCases - Cases.GetCount();
 
             
             Result = this.DoUpdateKey(aKey, aDescription1, aDescription2, aForceDecreaseFree, true);
@@ -300,8 +300,8 @@ namespace CaseLimiterUnit
             {
                 Cases = this.ReadData();
                 NewUsedCases = Cases.UsedCases;
-                NewFreeCases = Cases.MaxCases - ((IXMLNodeCollection)Cases).GetCount();
-                NewReusableCases = Cases.UsedCases - ((IXMLNodeCollection)Cases).GetCount();
+                NewFreeCases = Cases.MaxCases - Cases.GetCount();
+                NewReusableCases = Cases.UsedCases - Cases.GetCount();
                 if (OldUsedCases != NewUsedCases || OldFreeCases != NewFreeCases || OldReusableCases != NewReusableCases)
                 {
                     this.ShowUpdateKeyMessage();
@@ -328,7 +328,7 @@ namespace CaseLimiterUnit
                 I = this.FindKey(Cases, aKey);
                 if (I != -1)
                 {
-                    ((IXMLNodeCollection)Cases).Delete(I);
+                    Cases.Delete(I);
                     this.WriteData(Cases);
                 }
                 
@@ -366,7 +366,7 @@ namespace CaseLimiterUnit
         /// </summary>
         public void PurgeCase(IXMLCasesType aCases, int aIndex)
         {
-            ((IXMLNodeCollection)aCases).Delete(aIndex);
+            aCases.Delete(aIndex);
             aCases.UsedCases = aCases.UsedCases - 1;
             this.WriteData(aCases);
         }
