@@ -217,9 +217,7 @@ namespace CaseLimiterUnit
 
         internal int GetMaxCasesCount()
         {
-            int Result;
-            Result = this.ReadData().MaxCases;
-            return Result; 
+            return this.ReadData().MaxCases;
         }
 
         /// <summary>
@@ -253,9 +251,7 @@ namespace CaseLimiterUnit
         /// </summary>
         public bool OkToUpdateKey(string aKey, [DefaultParameterValue(false)] bool aForceDecreaseFree)
         {
-            bool Result;
-            Result = this.DoUpdateKey(aKey, "", "", aForceDecreaseFree, false);
-            return Result; 
+            return this.DoUpdateKey(aKey, "", "", aForceDecreaseFree, false);
         }
 
         /// <summary>
@@ -376,9 +372,7 @@ namespace CaseLimiterUnit
         {
             get
             {
-                int Result;
-                Result = this.GetMaxCasesCount();
-                return Result;
+                return this.GetMaxCasesCount();
             }
             
         }
