@@ -26,8 +26,8 @@ namespace CaseLimiterDeleteFormUnit
             this.QuestionLabel = new TLabel { Caption = "Unlock this case? Its slot becomes free again.", Left = 8, Top = 8, Width = 360 };
             this.Description1Label = new TLabel { Left = 8, Top = 36, Width = 360 };
             this.Description2Label = new TLabel { Left = 8, Top = 60, Width = 360 };
-            this.OkButton = new TButton { Caption = "OK", ModalResult = 1, Left = 212, Top = 92, Width = 75 };
-            this.CancelButton = new TButton { Caption = "Cancel", ModalResult = 2, Left = 293, Top = 92, Width = 75 };
+            this.OkButton = new TButton { Caption = "OK", ModalResult = (int)System.Windows.Forms.DialogResult.OK, Left = 212, Top = 92, Width = 75 };
+            this.CancelButton = new TButton { Caption = "Cancel", ModalResult = (int)System.Windows.Forms.DialogResult.Cancel, Left = 293, Top = 92, Width = 75 };
             this.Controls.AddRange(new System.Windows.Forms.Control[] { this.QuestionLabel, this.Description1Label, this.Description2Label, this.OkButton, this.CancelButton });
             this.Caption = "Unlock case";
             this.ClientSize = new System.Drawing.Size(376, 124);
@@ -50,7 +50,7 @@ namespace CaseLimiterDeleteFormUnit
             {
                 Form.Description1Label.Caption = aCases[aIndex].Description1;
                 Form.Description2Label.Caption = aCases[aIndex].Description2;
-                Result = Form.ShowModal() == 1;
+                Result = Form.ShowModal() == (int)System.Windows.Forms.DialogResult.OK;
                 if (Result)
                     aCaseLimiter.PurgeCase(aCases, aIndex);
 

@@ -29,7 +29,7 @@ namespace CaseLimiterFormUnit
             this.UnlockButton.OnClick = this.UnlockButtonClick;
             this.DeleteFileButton = new TButton { Caption = "Delete file", Left = 397, Top = 216, Width = 75, Visible = false };
             this.DeleteFileButton.OnClick = this.DeleteFileButtonClick;
-            this.CloseButton = new TButton { Caption = "Close", ModalResult = 2, Left = 316, Top = 296, Width = 75 };
+            this.CloseButton = new TButton { Caption = "Close", ModalResult = (int)DialogResult.Cancel, Left = 316, Top = 296, Width = 75 };
             this.HelpButton = new TButton { Caption = "Help", Left = 397, Top = 296, Width = 75 };
             this.HelpButton.OnClick = this.HelpButtonClick;
             this.Controls.AddRange(new Control[] { this.ListView, this.Label1, this.CasesUsedLabel, this.Label2, this.CasesFreeLabel, this._ReusableCasesLabel, this.ReusableCasesLabel, this.UnlockButton, this.DeleteFileButton, this.CloseButton, this.HelpButton });

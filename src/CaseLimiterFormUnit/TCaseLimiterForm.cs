@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 using Borland.Delphi;
 using Borland.Vcl;
 using Borland.Vcl.Units;
@@ -91,8 +92,8 @@ namespace CaseLimiterFormUnit
 
         public void FormKeyDown(object Sender, ref ushort Key, TShiftState Shift)
         {
-            // Key 112 is F1. Only an unmodified press opens help.
-            if (Key == 112 && Shift == default(TShiftState))
+            // Only an unmodified F1 opens help.
+            if (Key == (ushort)Keys.F1 && Shift == default(TShiftState))
                 this.HelpButtonClick(null);
             
         }

@@ -29,8 +29,8 @@ namespace CustomerInfoFormUnit
             this.SelectLogoPathSpeedButton = new TSpeedButton { Caption = "...", Left = 328, Top = 169, Width = 24, Height = 23 };
             this.SelectLogoPathSpeedButton.OnClick = this.SelectLogoPathSpeedButtonClick;
             this.ButtonBevel = new TBevel { Left = 8, Top = 204, Width = 344, Height = 2, Anchor = Bottom };
-            this.OkButton = new TButton { Caption = "OK", ModalResult = 1, Left = 115, Top = 216, Width = 75, Anchor = Bottom };
-            this.CancelButton = new TButton { Caption = "Cancel", ModalResult = 2, Left = 196, Top = 216, Width = 75, Anchor = Bottom };
+            this.OkButton = new TButton { Caption = "OK", ModalResult = (int)DialogResult.OK, Left = 115, Top = 216, Width = 75, Anchor = Bottom };
+            this.CancelButton = new TButton { Caption = "Cancel", ModalResult = (int)DialogResult.Cancel, Left = 196, Top = 216, Width = 75, Anchor = Bottom };
             this.HelpButton = new TButton { Caption = "Help", Left = 277, Top = 216, Width = 75, Anchor = Bottom };
             this.HelpButton.OnClick = this.HelpButtonClick;
             this.Controls.AddRange(new Control[] { this.NameLabel, this.Info0Edit, this.AddressLabel, this.Info1Edit, this.Info2Edit, this.Info3Edit, this.LogoFilepathLabel, this.LogoPathEdit, this.SelectLogoPathSpeedButton, this.ButtonBevel, this.OkButton, this.CancelButton, this.HelpButton });

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 using Borland.Delphi;
 using Borland.Vcl;
 using Borland.Vcl.Units;
@@ -38,8 +39,8 @@ namespace CustomerInfoFormUnit
 
         public void FormKeyDown(object Sender, ref ushort Key, TShiftState Shift)
         {
-            // Key 112 is F1. Only an unmodified press opens help.
-            if (Key == 112 && Shift == default(TShiftState))
+            // Only an unmodified F1 opens help.
+            if (Key == (ushort)Keys.F1 && Shift == default(TShiftState))
                 this.HelpButtonClick(null);
             
         }
@@ -108,9 +109,9 @@ namespace CustomerInfoFormUnit
             try
             {
                 Form.SetData(aName, aInfo0, aInfo1, aInfo2, aInfo3, aLogoPath, aHelpTopic, HideLogoPath);
-                // A modal result of 1 means OK. Only then are the ref arguments overwritten, so on
-                // Cancel the caller keeps its values.
-                Result = Form.ShowModal() == 1;
+                // Only on OK are the ref arguments overwritten, so on Cancel the caller keeps its
+                // values.
+                Result = Form.ShowModal() == (int)DialogResult.OK;
                 if (Result)
                     Form.GetData(ref aName, ref aInfo0, ref aInfo1, ref aInfo2, ref aInfo3, ref aLogoPath);
                 
